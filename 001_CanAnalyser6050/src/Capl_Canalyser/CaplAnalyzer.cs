@@ -1,0 +1,98 @@
+using System;
+
+namespace Capl_Canalyser
+{
+    [System.Runtime.InteropServices.ProgId("CanAnalyser6_0_50.CaplAnalyser")]
+    [System.Runtime.InteropServices.Guid("DF005F6D-9907-30D9-AED7-2EDF1C7CFD72")]
+    [System.Runtime.InteropServices.ComVisible(true)]
+    public partial class CaplAnalyzer
+    {
+        private object mcApp;
+        /// <summary>
+        /// Static, so every instance shares one measurement object, and setting it through any
+        /// instance replaces it for all of them.
+        /// </summary>
+        private static dynamic withEventsField_mcMeasurement;
+
+        public object mcMeasurement
+        {
+            get
+            {
+                return withEventsField_mcMeasurement;
+            }
+
+            set
+            {
+                withEventsField_mcMeasurement = value;
+                if (withEventsField_mcMeasurement != null)
+                {
+                    try
+                    {
+                        // Each subscription attempt has its own try block, so a failure in one
+                        // never stops the other from running. Both outcomes are logged.
+                        AddEvent(withEventsField_mcMeasurement, "OnInit", this, "mcMeasurement_OnInit");
+                        new RadiStandard1.RadiLogEntry("CANalyzer", "Succeed: AddingEvent using Reflection").Log("Note");
+                    }
+                    catch (Exception)
+                    {
+                        new RadiStandard1.RadiLogEntry("CANalyzer", "Failed: AddingEvent using Reflection").Log("Note");
+                    }
+
+                    try
+                    {
+                        // Bound at run time through dynamic dispatch. If the object has no OnInit
+                        // event that accepts an Action, the binder throws and only the failure is
+                        // logged.
+                        withEventsField_mcMeasurement.OnInit += new Action(mcMeasurement_OnInit);
+                        new RadiStandard1.RadiLogEntry("CANalyzer", "Succeed: AddingEvent using Action").Log("Note");
+                    }
+                    catch (Exception)
+                    {
+                        new RadiStandard1.RadiLogEntry("CANalyzer", "Failed: AddingEvent using Action").Log("Note");
+                    }
+
+                    // The cast keeps the result statically typed; without it, GetType on a dynamic
+                    // value yields dynamic. The count and names logged show what reflection can
+                    // see on this object.
+                    System.Reflection.EventInfo[] events = ((Type)withEventsField_mcMeasurement.GetType()).GetEvents();
+                    new RadiStandard1.RadiLogEntry("CANalyzer", "ReflectedEvents: " + events.Length.ToString()).Log("Note");
+                    for (int i = 0; i != events.Length; i++)
+                    {
+                        new RadiStandard1.RadiLogEntry("CANalyzer", "ReflectedEvents: " + events[i].ToString()).Log("Note");
+                    }
+                }
+            }
+        }
+
+        private bool mbMeasurementRunningBeforeInit;
+
+        private static object mcFreq;
+        private static object mcCarrierLevel;
+        private static object mcForwardPower;
+        private static object mcReflectedPower;
+        private static object mcNetPower;
+        private static object mcAverageField;
+        private static object mcCalculatedField;
+        private static object mcCurrent;
+        private static object mcCalculatedCurrent;
+        private static object mcSensorPower;
+        private static object mcDwellTimeStart;
+        private static object mcDwellTimeStop;
+        private static object mcPulseModulation_Internal;
+        private static object mcFrequencyModulation_Internal;
+        private static object mcAmplitudeModulation_Internal;
+        private static object mcPulseModulation_External;
+        private static object mcFrequencyModulation_External;
+        private static object mcAmplitudeModulation_External;
+        private static object mcModulationOn;
+        private static object mcModulationOff;
+        private static object mcAntennaStart;
+        private static object mcAntennaStop;
+        private static object mcAntennaPercentage;
+        private static object mcAntennaPolarisation;
+        private static object mcAntennaPolarisationChanged;
+        private static object mcTurnTableStart;
+        private static object mcTurnTableStop;
+        private static object mcTurnTablePercentage;
+    }
+}
