@@ -1,6 +1,8 @@
 using System;
 using RadiStandard1;
 
+namespace CanAnalyser6_0_50;
+
 // COM Interop class starts here
 public partial class CaplAnalyzer
 {

@@ -2,6 +2,9 @@ using System;
 
 using System.Threading;
 using RadiStandard1;
+
+namespace Capl_CANoe_6_0;
+
 public partial class CaplBinder
 {
     public void Antenna_Movement_Stopped(double position)

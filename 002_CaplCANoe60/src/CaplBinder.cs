@@ -2,6 +2,8 @@ using RadiStandard1;
 using System.Windows.Forms;
 using Microsoft.CSharp.RuntimeBinder;
 
+namespace Capl_CANoe_6_0;
+
 public partial class CaplBinder
     {
 

@@ -2,6 +2,8 @@ using System;
 using System.Windows.Forms;
 using RadiStandard1;
 
+namespace Capl_CANoe_6_0;
+
 public partial class CaplBinder
 {
     public bool Init_DLL()

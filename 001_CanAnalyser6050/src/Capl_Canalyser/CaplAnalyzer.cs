@@ -1,20 +1,20 @@
 using System;
 
-namespace Capl_Canalyser
+namespace CanAnalyser6_0_50
 {
     [System.Runtime.InteropServices.ProgId("CanAnalyser6_0_50.CaplAnalyser")]
     [System.Runtime.InteropServices.Guid("DF005F6D-9907-30D9-AED7-2EDF1C7CFD72")]
     [System.Runtime.InteropServices.ComVisible(true)]
     public partial class CaplAnalyzer
     {
-        private object mcApp;
+        private dynamic mcApp;
         /// <summary>
         /// Static, so every instance shares one measurement object, and setting it through any
         /// instance replaces it for all of them.
         /// </summary>
         private static dynamic withEventsField_mcMeasurement;
 
-        public object mcMeasurement
+        public dynamic mcMeasurement
         {
             get
             {

@@ -1,5 +1,5 @@
 using Microsoft.CSharp.RuntimeBinder;
-using ValnolorStandard1;
+using RadiStandard1;
 using System;
 using System.Runtime.InteropServices;
 
@@ -11,7 +11,7 @@ namespace Capl_CANoe_6_0
     [ProgId("Capl_CANoe_6_0.CaplBinder")]
     public partial class CaplBinder
     {
-        private object mcApp;
+        private dynamic mcApp;
         private static dynamic WithEventsmcMeasurement;
 
         public dynamic mcMeasurement
@@ -27,29 +27,29 @@ namespace Capl_CANoe_6_0
                     try
                     {
                         AddEvent(WithEventsmcMeasurement, "OnInit", this, "mcMeasurement_OnInit");
-                        new ValnolorLogEntry("CANoe", "Succeed: AddingEvent using Reflection").Log("Note");
+                        new RadiLogEntry("CANoe", "Succeed: AddingEvent using Reflection").Log("Note");
                     }
                     catch (Exception)
                     {
-                        new ValnolorLogEntry("CANoe", "Failed: AddingEvent using Reflection").Log("Note");
+                        new RadiLogEntry("CANoe", "Failed: AddingEvent using Reflection").Log("Note");
                     }
 
                     try
                     {
                         WithEventsmcMeasurement.OnInit += new Action(mcMeasurement_OnInit);
 
-                        new ValnolorLogEntry("CANoe", "Succeed: AddingEvent using Action").Log("Note");
+                        new RadiLogEntry("CANoe", "Succeed: AddingEvent using Action").Log("Note");
                     }
                     catch (Exception)
                     {
-                        new ValnolorLogEntry("CANoe", "Failed: AddingEvent using Action").Log("Note");
+                        new RadiLogEntry("CANoe", "Failed: AddingEvent using Action").Log("Note");
                     }
                     Type measurementType = WithEventsmcMeasurement.GetType();
                     var events = measurementType.GetEvents();
-                    new ValnolorLogEntry("CANoe", "ReflectedEvents: " + events.Length).Log("Note");
+                    new RadiLogEntry("CANoe", "ReflectedEvents: " + events.Length).Log("Note");
                     for (var i = 0; i != events.Length; i++)
                     {
-                        new ValnolorLogEntry("CANoe", "ReflectedEvents: " + events[i]).Log("Note");
+                        new RadiLogEntry("CANoe", "ReflectedEvents: " + events[i]).Log("Note");
                     }
                 }
             }
