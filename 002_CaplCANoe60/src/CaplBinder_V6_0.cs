@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using RadiStandard1;
+using Microsoft.VisualBasic;
 
 namespace Capl_CANoe_6_0;
 
@@ -37,34 +38,30 @@ public partial class CaplBinder
             if (flag2)
             {
                 new RadiLogEntry("CANoe", "Init_DLL New instance").Log("Note");
-                var typeFromProgID = Type.GetTypeFromProgID("CANoe.Application");
-                if (typeFromProgID != null)
+                mcApp = Interaction.CreateObject("CANoe.Application");
+                if (mcApp != null)
                 {
-                    mcApp = Activator.CreateInstance(typeFromProgID);
-                    if (mcApp != null)
+                    WaitForAction();
+                    mcMeasurement = mcApp.Measurement;
+                    if (mcMeasurement != null)
                     {
-                        WaitForAction();
-                        mcMeasurement = mcApp.Measurement;
-                        if (mcMeasurement != null)
+                        var flag4 = mcMeasurement.Running;
+                        if (flag4)
                         {
-                            var flag4 = mcMeasurement.Running;
-                            if (flag4)
-                            {
-                                new RadiLogEntry("CANoe", "CaplBinder_6_0_Init AlreadyRun").Log("Note");
-                                mbMeasurementRunningBeforeInit = true;
-                                mcMeasurement.Stop();
-                                WaitForAction();
-                            }
-                            else
-                            {
-                                new RadiLogEntry("CANoe", "CaplBinder_6_0_Init NewRun").Log("Note");
-                                mbMeasurementRunningBeforeInit = false;
-                            }
-
-                            mcMeasurement.Start();
+                            new RadiLogEntry("CANoe", "CaplBinder_6_0_Init AlreadyRun").Log("Note");
+                            mbMeasurementRunningBeforeInit = true;
+                            mcMeasurement.Stop();
                             WaitForAction();
-                            flag = true;
                         }
+                        else
+                        {
+                            new RadiLogEntry("CANoe", "CaplBinder_6_0_Init NewRun").Log("Note");
+                            mbMeasurementRunningBeforeInit = false;
+                        }
+
+                        mcMeasurement.Start();
+                        WaitForAction();
+                        flag = true;
                     }
                 }
             }

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using RadiStandard1;
 using Microsoft.CSharp.RuntimeBinder;
+using Microsoft.VisualBasic;
 
 namespace CanAnalyser6_0_50
 {
@@ -31,33 +32,29 @@ namespace CanAnalyser6_0_50
                 if (blnNew)
                 {
                     new RadiLogEntry("CANalyzer", "Init_DLL New instance").Log("Note");
-                    var CANAppType = Type.GetTypeFromProgID("CANalyzer.Application");
-                    if (CANAppType != null)
+                    mcApp = Interaction.CreateObject("CANalyzer.Application");
+                    if (mcApp != null)
                     {
-                        mcApp = Activator.CreateInstance(CANAppType);
-                        if (mcApp != null)
+                        WaitForAction();
+                        mcMeasurement = mcApp.Measurement;
+                        if (mcMeasurement != null)
                         {
-                            WaitForAction();
-                            mcMeasurement = mcApp.Measurement;
-                            if (mcMeasurement != null)
+                            if (mcMeasurement.Running)
                             {
-                                if (mcMeasurement.Running)
-                                {
-                                    new RadiLogEntry("CANalyzer", "CaplBinder_6_0_Init AlreadyRun").Log("Note");
-                                    mbMeasurementRunningBeforeInit = true;
-                                    mcMeasurement.Stop();
-                                    WaitForAction();
-                                }
-                                else
-                                {
-                                    new RadiLogEntry("CANalyzer", "CaplBinder_6_0_Init NewRun").Log("Note");
-                                    mbMeasurementRunningBeforeInit = false;
-                                }
-
-                                mcMeasurement.Start();
+                                new RadiLogEntry("CANalyzer", "CaplBinder_6_0_Init AlreadyRun").Log("Note");
+                                mbMeasurementRunningBeforeInit = true;
+                                mcMeasurement.Stop();
                                 WaitForAction();
-                                functionReturnValue = true;
                             }
+                            else
+                            {
+                                new RadiLogEntry("CANalyzer", "CaplBinder_6_0_Init NewRun").Log("Note");
+                                mbMeasurementRunningBeforeInit = false;
+                            }
+
+                            mcMeasurement.Start();
+                            WaitForAction();
+                            functionReturnValue = true;
                         }
                     }
                 }
