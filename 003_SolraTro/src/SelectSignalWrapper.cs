@@ -55,7 +55,7 @@ namespace SolraTro
 
             List<string> signalsOrVariablesFullName = new List<string>();
             treeView1.Nodes.Clear();
-            dynamic CanoeApp = Activator.CreateInstance(Type.GetTypeFromProgID("CANoe.Application"));
+            dynamic CanoeApp = Microsoft.VisualBasic.Interaction.CreateObject("CANoe.Application");
             if (CanoeApp != null)
             {
                 try
