@@ -1,6 +1,6 @@
 // Plays the calling test program's part: creates one of the libraries' classes, then calls its
 // public methods as standard input names them, one a line with its numbers, and prints what each
-// returns.
+// returns; or opens the signal selector and prints the pick.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -22,8 +22,11 @@ namespace Example
                 case "canalyzer":
                     bridge = new CanAnalyser6_0_50.CaplAnalyzer();
                     break;
+                case "select":
+                    Console.WriteLine(new SolraTro.SelectSignalWrapper().SelectSignal());
+                    return 0;
                 default:
-                    Console.Error.WriteLine("usage: Example canoe|canalyzer");
+                    Console.Error.WriteLine("usage: Example canoe|canalyzer|select");
                     return 2;
             }
 
