@@ -54,12 +54,12 @@ namespace Tests
         {
             string picked = Select((window, tree) =>
             {
-                Assert.NotNull(Node(tree, "Signals", "CAN1", "Engine", "EngineSpeed" + Environment.NewLine));
-                tree.SelectedNode = Node(tree, "Variables", "Test", "Voltage" + Environment.NewLine);
+                Assert.NotNull(Node(tree, "Signals", "CAN1", "Engine", "EngineSpeed"));
+                tree.SelectedNode = Node(tree, "Variables", "Test", "Voltage");
                 ((Button)window.Controls["bSelect"]).PerformClick();
             });
 
-            Assert.Equal("Variables::Test::Voltage" + Environment.NewLine, picked);
+            Assert.Equal("Variables::Test::Voltage", picked);
         }
 
         [Fact]
@@ -67,8 +67,20 @@ namespace Tests
         {
             string picked = Select((window, tree) =>
             {
-                tree.SelectedNode = Node(tree, "Signals", "CAN1", "Engine", "EngineTemp" + Environment.NewLine);
+                tree.SelectedNode = Node(tree, "Signals", "CAN1", "Engine", "EngineTemp");
                 ((Button)window.Controls["bClose"]).PerformClick();
+            });
+
+            Assert.Equal("", picked);
+        }
+
+        [Fact]
+        public void ClosingTheWindowReturnsNothing()
+        {
+            string picked = Select((window, tree) =>
+            {
+                tree.SelectedNode = Node(tree, "Signals", "CAN1", "Engine", "EngineTemp");
+                window.Close();
             });
 
             Assert.Equal("", picked);

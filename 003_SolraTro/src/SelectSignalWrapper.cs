@@ -46,6 +46,7 @@ namespace SolraTro
             {
                 Close();
             }
+            SignalSelectEvent.Dispose();
             return signalName;
         }
 
@@ -55,7 +56,15 @@ namespace SolraTro
 
             List<string> signalsOrVariablesFullName = new List<string>();
             treeView1.Nodes.Clear();
-            dynamic CanoeApp = Microsoft.VisualBasic.Interaction.CreateObject("CANoe.Application");
+            dynamic CanoeApp = null;
+            try
+            {
+                CanoeApp = Microsoft.VisualBasic.Interaction.CreateObject("CANoe.Application");
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
             if (CanoeApp != null)
             {
                 try
@@ -83,7 +92,7 @@ namespace SolraTro
                                             {
                                                 try
                                                 {
-                                                    signalsOrVariablesFullName.Add("Signals::" + inputs[k].FullName + Environment.NewLine);
+                                                    signalsOrVariablesFullName.Add("Signals::" + inputs[k].FullName);
                                                 }
                                                 catch { }
                                             }
@@ -99,7 +108,7 @@ namespace SolraTro
                                             {
                                                 try
                                                 {
-                                                    signalsOrVariablesFullName.Add("Signals::" + outputs[k].FullName + Environment.NewLine);
+                                                    signalsOrVariablesFullName.Add("Signals::" + outputs[k].FullName);
                                                 }
                                                 catch { }
                                             }
@@ -125,7 +134,7 @@ namespace SolraTro
                                 dynamic variables = dev.Variables;
                                 for (int j = 1; j <= variables.Count; j++)
                                 {
-                                    signalsOrVariablesFullName.Add("Variables::" + variables[j].FullName + Environment.NewLine);
+                                    signalsOrVariablesFullName.Add("Variables::" + variables[j].FullName);
                                 }
                             }
                         }
@@ -208,6 +217,10 @@ namespace SolraTro
 
         private void FormClose(object sender, EventArgs e)
         {
+            if (e is FormClosedEventArgs)
+            {
+                tbSignal.Text = "";
+            }
             SelectionComplete = true;
         }
 
