@@ -40,9 +40,11 @@ namespace CanAnalyser6_0_50
 
                     try
                     {
-                        // Bound at run time through dynamic dispatch. If the object has no OnInit
-                        // event that accepts an Action, the binder throws and only the failure is
-                        // logged.
+                        // Bound at run time through dynamic dispatch. The handler that reflection may
+                        // have attached is taken off first, so it runs once per event. If the object
+                        // has no OnInit event that accepts an Action, the binder throws and only the
+                        // failure is logged.
+                        withEventsField_mcMeasurement.OnInit -= new Action(mcMeasurement_OnInit);
                         withEventsField_mcMeasurement.OnInit += new Action(mcMeasurement_OnInit);
                         new RadiStandard1.RadiLogEntry("CANalyzer", "Succeed: AddingEvent using Action").Log("Note");
                     }

@@ -36,6 +36,8 @@ namespace Capl_CANoe_6_0
 
                     try
                     {
+                        // Takes off the handler that reflection may have attached, so it runs once per event.
+                        WithEventsmcMeasurement.OnInit -= new Action(mcMeasurement_OnInit);
                         WithEventsmcMeasurement.OnInit += new Action(mcMeasurement_OnInit);
 
                         new RadiLogEntry("CANoe", "Succeed: AddingEvent using Action").Log("Note");
