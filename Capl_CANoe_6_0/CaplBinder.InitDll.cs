@@ -9,33 +9,26 @@ public partial class CaplBinder
 {
     public bool Init_DLL()
     {
-        var flag = false;
+        var functionReturnValue = false;
         try
         {
-            var flag2 = true;
+            var blnNew = true;
             try
             {
-                var flag3 = mcMeasurement != null && mcMeasurement.Running;
-                if (flag3)
+                if (mcMeasurement != null && mcMeasurement.Running)
                 {
                     new RadiLogEntry("CANoe", "Init_DLL Continue instance").Log("Note");
                     mbMeasurementRunningBeforeInit = true;
-                    flag2 = false;
-                    flag = true;
+                    blnNew = false;
+                    functionReturnValue = true;
                 }
             }
             catch (Exception ex)
             {
-                new RadiLogEntry("CANoe", "Init_DLL !RLOutput").Log("Warning", new string[]
-                {
-                    "message",
-                    "The CANoe application should not need a reload, yet something went wrong",
-                    "Err",
-                    ex.Message
-                });
+                new RadiLogEntry("CANoe", "Init_DLL !RLOutput").Log("Warning", "message", "The CANoe application should not need a reload, yet something went wrong", "Err", ex.Message);
             }
 
-            if (flag2)
+            if (blnNew)
             {
                 new RadiLogEntry("CANoe", "Init_DLL New instance").Log("Note");
                 mcApp = Interaction.CreateObject("CANoe.Application");
@@ -45,8 +38,7 @@ public partial class CaplBinder
                     mcMeasurement = mcApp.Measurement;
                     if (mcMeasurement != null)
                     {
-                        var flag4 = mcMeasurement.Running;
-                        if (flag4)
+                        if (mcMeasurement.Running)
                         {
                             new RadiLogEntry("CANoe", "CaplBinder_6_0_Init AlreadyRun").Log("Note");
                             mbMeasurementRunningBeforeInit = true;
@@ -61,39 +53,32 @@ public partial class CaplBinder
 
                         mcMeasurement.Start();
                         WaitForAction();
-                        flag = true;
+                        functionReturnValue = true;
                     }
                 }
             }
         }
-        catch (Exception ex2)
+        catch (Exception ex)
         {
-            new RadiLogEntry("CANoe", "CaplBinder_6_0_InitFail").Log("Note", new[] { "Err", ex2.Message });
-            MessageBox.Show(ex2.Message);
+            new RadiLogEntry("CANoe", "CaplBinder_6_0_InitFail").Log("Note", "Err", ex.Message);
+            MessageBox.Show(ex.Message);
         }
 
         new RadiLogEntry("CANoe", "Init_DLL Finished").Log("Note");
-        return flag;
+        return functionReturnValue;
     }
 
 
     public void DeInit_DLL()
     {
-        var flag = !mbMeasurementRunningBeforeInit && mcApp != null;
-
-        var flag2 = flag && mcMeasurement != null;
-        if (flag2)
+        if (!mbMeasurementRunningBeforeInit && mcApp != null && mcMeasurement != null)
         {
             new RadiLogEntry("CANoe", "DeInit_DLL").Log("Note");
             mcMeasurement.Stop();
         }
         else
         {
-            new RadiLogEntry("CANoe", "DeInit_DLL").Log("Note", new[]
-            {
-                "Status",
-                "CANoe test/Measurement is not stopped at this deconstruction"
-            });
+            new RadiLogEntry("CANoe", "DeInit_DLL").Log("Note", "Status", "CANoe test/Measurement is not stopped at this deconstruction");
         }
     }
 

@@ -1,6 +1,4 @@
 using RadiStandard1;
-using System.Windows.Forms;
-using Microsoft.CSharp.RuntimeBinder;
 
 namespace Capl_CANoe_6_0;
 
@@ -10,8 +8,7 @@ public partial class CaplBinder
         private void mcMeasurement_OnInit()
         {
 
-            RadiLogEntry logEntCaplb = new RadiLogEntry("CANoe", "Init CAPL functions");
-            logEntCaplb.Log("Note");
+            new RadiLogEntry("CANoe", "Init CAPL functions").Log("Note");
 
             mcFreq = mcApp.CAPL.GetFunction("Test_Frequency");
             mcCarrierLevel = mcApp.CAPL.GetFunction("Test_Carrier_Level");
@@ -42,8 +39,7 @@ public partial class CaplBinder
             mcTurnTableStop = mcApp.CAPL.GetFunction("TurnTable_Movement_Stopped");
             mcTurnTablePercentage = mcApp.CAPL.GetFunction("TurnTable_Movement_Turning_Percentage");
 
-            logEntCaplb = new RadiLogEntry("CANoe", "Init CAPL functions finished");
-            logEntCaplb.Log("Note");
+            new RadiLogEntry("CANoe", "Init CAPL functions finished").Log("Note");
 
         }
     }
