@@ -1,19 +1,18 @@
 using System;
 using System.Windows.Forms;
 using RadiStandard1;
-using Microsoft.CSharp.RuntimeBinder;
 using Microsoft.VisualBasic;
 
 namespace CanAnalyser6_0_50
 {
     public partial class CaplAnalyzer
     {
-        public Boolean Init_DLL()
+        public bool Init_DLL()
         {
-            Boolean functionReturnValue = default;
+            bool functionReturnValue = false;
             try
             {
-                Boolean blnNew = true;
+                bool blnNew = true;
                 try
                 {
                     if (mcMeasurement != null && mcMeasurement.Running)
@@ -81,12 +80,12 @@ namespace CanAnalyser6_0_50
             }
         }
 
-        public void Test_Frequency(Double mdFreqMHz)
+        public void Test_Frequency(double mdFreqMHz)
         {
             CallFunction(mcFreq, mdFreqMHz);
         }
 
-        public void Test_Carrier_Level(Double mdPowerIndBm)
+        public void Test_Carrier_Level(double mdPowerIndBm)
         {
             CallFunction(mcCarrierLevel, mdPowerIndBm);
         }

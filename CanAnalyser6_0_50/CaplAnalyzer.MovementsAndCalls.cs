@@ -3,7 +3,6 @@ using RadiStandard1;
 
 namespace CanAnalyser6_0_50;
 
-// COM Interop class starts here
 public partial class CaplAnalyzer
 {
     #region event-stuff, caution: private
@@ -101,22 +100,22 @@ public partial class CaplAnalyzer
         System.Threading.Thread.Sleep(500);
     }
 
-    private void AddEvent(dynamic cEventObject, string sEvent, object cHandlerOjbect, string sHandler)
+    private void AddEvent(dynamic cEventObject, string sEvent, object cHandlerObject, string sHandler)
     {
         System.Reflection.EventInfo vEvent = cEventObject.GetType().GetEvent(sEvent);
         System.Type eventType = vEvent.EventHandlerType;
 
-        System.Reflection.MethodInfo vHandlerDisplay = cHandlerOjbect.GetType().GetMethod(sHandler, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+        System.Reflection.MethodInfo vHandler = cHandlerObject.GetType().GetMethod(sHandler, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
 
-        if (vHandlerDisplay == null)
+        if (vHandler == null)
         {
-            vHandlerDisplay = cHandlerOjbect.GetType().GetMethod(sHandler);
+            vHandler = cHandlerObject.GetType().GetMethod(sHandler);
         }
 
-        System.Delegate vDelegateDisplay = System.Delegate.CreateDelegate(eventType, cHandlerOjbect, vHandlerDisplay);
+        System.Delegate vDelegate = System.Delegate.CreateDelegate(eventType, cHandlerObject, vHandler);
         System.Reflection.MethodInfo vEventAdd = vEvent.GetAddMethod();
-        object[] vAddHandlerDisplayParams = {vDelegateDisplay};
+        object[] vAddHandlerParams = {vDelegate};
 
-        vEventAdd.Invoke(cEventObject, vAddHandlerDisplayParams);
+        vEventAdd.Invoke(cEventObject, vAddHandlerParams);
     }
 }

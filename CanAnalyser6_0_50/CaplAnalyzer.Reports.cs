@@ -1,6 +1,4 @@
-using System.Windows.Forms;
 using RadiStandard1;
-using Microsoft.VisualBasic;
 
 namespace CanAnalyser6_0_50
 {

@@ -12,25 +12,25 @@ namespace CanAnalyser6_0_50
         /// Static, so every instance shares one measurement object, and setting it through any
         /// instance replaces it for all of them.
         /// </summary>
-        private static dynamic withEventsField_mcMeasurement;
+        private static dynamic mcSharedMeasurement;
 
         public dynamic mcMeasurement
         {
             get
             {
-                return withEventsField_mcMeasurement;
+                return mcSharedMeasurement;
             }
 
             set
             {
-                withEventsField_mcMeasurement = value;
-                if (withEventsField_mcMeasurement != null)
+                mcSharedMeasurement = value;
+                if (mcSharedMeasurement != null)
                 {
                     try
                     {
                         // Each subscription attempt has its own try block, so a failure in one
                         // never stops the other from running. Both outcomes are logged.
-                        AddEvent(withEventsField_mcMeasurement, "OnInit", this, "mcMeasurement_OnInit");
+                        AddEvent(mcSharedMeasurement, "OnInit", this, "mcMeasurement_OnInit");
                         new RadiStandard1.RadiLogEntry("CANalyzer", "Succeed: AddingEvent using Reflection").Log("Note");
                     }
                     catch (Exception)
@@ -44,8 +44,8 @@ namespace CanAnalyser6_0_50
                         // have attached is taken off first, so it runs once per event. If the object
                         // has no OnInit event that accepts an Action, the binder throws and only the
                         // failure is logged.
-                        withEventsField_mcMeasurement.OnInit -= new Action(mcMeasurement_OnInit);
-                        withEventsField_mcMeasurement.OnInit += new Action(mcMeasurement_OnInit);
+                        mcSharedMeasurement.OnInit -= new Action(mcMeasurement_OnInit);
+                        mcSharedMeasurement.OnInit += new Action(mcMeasurement_OnInit);
                         new RadiStandard1.RadiLogEntry("CANalyzer", "Succeed: AddingEvent using Action").Log("Note");
                     }
                     catch (Exception)
@@ -56,7 +56,7 @@ namespace CanAnalyser6_0_50
                     // The cast keeps the result statically typed; without it, GetType on a dynamic
                     // value yields dynamic. The count and names logged show what reflection can
                     // see on this object.
-                    System.Reflection.EventInfo[] events = ((Type)withEventsField_mcMeasurement.GetType()).GetEvents();
+                    System.Reflection.EventInfo[] events = ((Type)mcSharedMeasurement.GetType()).GetEvents();
                     new RadiStandard1.RadiLogEntry("CANalyzer", "ReflectedEvents: " + events.Length.ToString()).Log("Note");
                     for (int i = 0; i != events.Length; i++)
                     {

@@ -114,18 +114,18 @@ public partial class CaplBinder
     /// </summary>
     /// <param name="cEventObject"></param>
     /// <param name="sEvent"></param>
-    /// <param name="cHandlerOjbect"></param>
+    /// <param name="cHandlerObject"></param>
     /// <param name="sHandler"></param>
-    private void AddEvent(dynamic cEventObject, string sEvent, object cHandlerOjbect, string sHandler)
+    private void AddEvent(dynamic cEventObject, string sEvent, object cHandlerObject, string sHandler)
     {
         var eventInfo = ((Type)cEventObject.GetType()).GetEvent(sEvent);
         var eventType = eventInfo.EventHandlerType;
-        var methodInfo = cHandlerOjbect.GetType().GetMethod(sHandler, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        var methodInfo = cHandlerObject.GetType().GetMethod(sHandler, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
         if (methodInfo == null)
         {
-            methodInfo = cHandlerOjbect.GetType().GetMethod(sHandler);
+            methodInfo = cHandlerObject.GetType().GetMethod(sHandler);
         }
-        var handler = Delegate.CreateDelegate(eventType, cHandlerOjbect, methodInfo);
+        var handler = Delegate.CreateDelegate(eventType, cHandlerObject, methodInfo);
         System.Reflection.MethodInfo method = eventInfo.GetAddMethod();
         method.Invoke(cEventObject, new object[] { handler });
     }

@@ -1,4 +1,3 @@
-using Microsoft.CSharp.RuntimeBinder;
 using RadiStandard1;
 using System;
 using System.Runtime.InteropServices;
@@ -12,21 +11,21 @@ namespace Capl_CANoe_6_0
     public partial class CaplBinder
     {
         private dynamic mcApp;
-        private static dynamic WithEventsmcMeasurement;
+        private static dynamic mcSharedMeasurement;
 
         public dynamic mcMeasurement
         {
-            get { return WithEventsmcMeasurement; }
+            get { return mcSharedMeasurement; }
             set
             {
-                WithEventsmcMeasurement = value;
+                mcSharedMeasurement = value;
 
 
-                if (WithEventsmcMeasurement != null)
+                if (mcSharedMeasurement != null)
                 {
                     try
                     {
-                        AddEvent(WithEventsmcMeasurement, "OnInit", this, "mcMeasurement_OnInit");
+                        AddEvent(mcSharedMeasurement, "OnInit", this, "mcMeasurement_OnInit");
                         new RadiLogEntry("CANoe", "Succeed: AddingEvent using Reflection").Log("Note");
                     }
                     catch (Exception)
@@ -37,8 +36,8 @@ namespace Capl_CANoe_6_0
                     try
                     {
                         // Takes off the handler that reflection may have attached, so it runs once per event.
-                        WithEventsmcMeasurement.OnInit -= new Action(mcMeasurement_OnInit);
-                        WithEventsmcMeasurement.OnInit += new Action(mcMeasurement_OnInit);
+                        mcSharedMeasurement.OnInit -= new Action(mcMeasurement_OnInit);
+                        mcSharedMeasurement.OnInit += new Action(mcMeasurement_OnInit);
 
                         new RadiLogEntry("CANoe", "Succeed: AddingEvent using Action").Log("Note");
                     }
@@ -46,7 +45,7 @@ namespace Capl_CANoe_6_0
                     {
                         new RadiLogEntry("CANoe", "Failed: AddingEvent using Action").Log("Note");
                     }
-                    Type measurementType = WithEventsmcMeasurement.GetType();
+                    Type measurementType = mcSharedMeasurement.GetType();
                     var events = measurementType.GetEvents();
                     new RadiLogEntry("CANoe", "ReflectedEvents: " + events.Length).Log("Note");
                     for (var i = 0; i != events.Length; i++)

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -69,10 +67,10 @@ namespace SolraTro
             {
                 try
                 {
-                    dynamic configuration = CanoeApp?.Configuration;
+                    dynamic configuration = CanoeApp.Configuration;
                     if (configuration != null)
                     {
-                        dynamic simulationSetup = configuration?.SimulationSetup;
+                        dynamic simulationSetup = configuration.SimulationSetup;
                         if (simulationSetup != null)
                         {
                             dynamic buses = simulationSetup.Buses;
@@ -130,8 +128,8 @@ namespace SolraTro
                         {
                             for (int i = 1; i <= namespaces.Count; i++)
                             {
-                                dynamic dev = namespaces[i];
-                                dynamic variables = dev.Variables;
+                                dynamic systemNamespace = namespaces[i];
+                                dynamic variables = systemNamespace.Variables;
                                 for (int j = 1; j <= variables.Count; j++)
                                 {
                                     signalsOrVariablesFullName.Add("Variables::" + variables[j].FullName);
@@ -159,12 +157,12 @@ namespace SolraTro
                 TreeNode current = root;
                 for (int j = 0; j != nodes.Length; j++)
                 {
-                    string temp = nodes[j];
-                    if (!current.Nodes.ContainsKey(temp))
+                    string nodeName = nodes[j];
+                    if (!current.Nodes.ContainsKey(nodeName))
                     {
-                        current.Nodes.Add(temp, temp);
+                        current.Nodes.Add(nodeName, nodeName);
                     }
-                    current = current.Nodes[temp];
+                    current = current.Nodes[nodeName];
                 }
             }
             for (int i = 0; i != root.Nodes.Count; i++)
@@ -232,17 +230,17 @@ namespace SolraTro
             Close();
         }
 
-        private void AddEvent(dynamic cEventObject, string sEvent, object cHandlerOjbect, string sHandler)
+        private void AddEvent(dynamic cEventObject, string sEvent, object cHandlerObject, string sHandler)
         {
             EventInfo cInfo = ((Type)cEventObject.GetType()).GetEvent(sEvent);
             Type tDelegateType = cInfo.EventHandlerType;
 
-            MethodInfo cMethodInfo = cHandlerOjbect.GetType().GetMethod(sHandler, BindingFlags.Instance | BindingFlags.NonPublic);
+            MethodInfo cMethodInfo = cHandlerObject.GetType().GetMethod(sHandler, BindingFlags.Instance | BindingFlags.NonPublic);
             if (cMethodInfo == null)
             {
-                cMethodInfo = cHandlerOjbect.GetType().GetMethod(sHandler);
+                cMethodInfo = cHandlerObject.GetType().GetMethod(sHandler);
             }
-            Delegate eHandler = Delegate.CreateDelegate(tDelegateType, cHandlerOjbect, cMethodInfo);
+            Delegate eHandler = Delegate.CreateDelegate(tDelegateType, cHandlerObject, cMethodInfo);
 
             MethodInfo addHandler = cInfo.GetAddMethod();
             object[] addHandlerArgs = { eHandler };
